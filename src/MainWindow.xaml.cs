@@ -10,7 +10,7 @@ using System.Linq;
 using System.Net;
 using System.Xml.Serialization;
 using HtmlAgilityPack;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
@@ -20,8 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Xml.Linq;
 using DevExpress.Xpf.Printing;
-using DevExpress.Data;
-using DevExpress.Data.Async;
 using DevExpress.Utils.Localization;
 using DevExpress.Xpf.Core;
 
@@ -175,6 +173,7 @@ namespace MySat
             // request opens a new window.
             window.Closing -= new System.ComponentModel.CancelEventHandler(OnFilterWindowClosing);
             window = null;
+            grid.SaveLayoutToXml(s + @"\filter.xml");//сохраняем фильтр отображения
             tableView1.DataControl.Focus();
         }
         bool IsFilterWindowOpened { get { return this.window != null; } }
@@ -303,8 +302,7 @@ namespace MySat
         }
 
         /// <summary>
-        /// Keeps the last word containing "DVB"; the final word is never checked, and with no match
-        /// the result is a single space.
+        /// Keeps the last word containing "DVB"; with no match the result is a single space.
         /// </summary>
         string StandStr(string csv)
         {
@@ -313,7 +311,7 @@ namespace MySat
             string[] words = csv.Split(' ');//разобьем строку по пробелу
             List<string> wordsList = new List<string>(words);//разгоняем массив в список
 
-            for (int i = 0; i < wordsList.Count - 1; i++)//проверяем каждую строку списка на наличие букв DVB ... это фильтр мусора
+            for (int i = 0; i < wordsList.Count; i++)//проверяем каждую строку списка на наличие букв DVB ... это фильтр мусора
             {
                 string str = wordsList[i];
                 if (str.Contains("DVB"))
@@ -801,9 +799,7 @@ namespace MySat
                     }
                 }
             }
-            // Only one item is removed per call, at index 99, so the list can grow past 100 when
-            // many events arrive at once.
-            if (collistbox.Count > 100) collistbox.RemoveAt(99);//контролируем количество событий...новые сверху
+            while (collistbox.Count > 100) collistbox.RemoveAt(collistbox.Count - 1);//контролируем количество событий...новые сверху
             listBoxEdit1.ItemsSource = collistbox;//привязываем сформированное событие к списку событий
 
         }
@@ -1096,8 +1092,8 @@ namespace MySat
 
                         }
                     }
-                    // Same rule as in Izmenen: one item removed per pass.
-                    if (collistbox.Count > 100) collistbox.RemoveAt(99);
+                    // Same rule as in Izmenen: the oldest are removed until 100 are left.
+                    while (collistbox.Count > 100) collistbox.RemoveAt(collistbox.Count - 1);
                     listBoxEdit1.ItemsSource = collistbox;
                     _FileName = null;
                     _FileNameSob = (listBox2.Items[i] as Sat).Sputnik + ".txt";
