@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
+using DevExpress.Utils.Localization;
 using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Xpf.Printing;
 
@@ -152,7 +153,7 @@ namespace DevExpress.Xpf.Grid
             FilterEditorEventArgs e = new FilterEditorEventArgs(new FilterControl(DataControl));
             if (FilterEditorCreated != null) FilterEditorCreated(this, e);
             if (e.Handled) return;
-            Window window = new Window { Title = "Filter Editor", Content = e.FilterControl, Width = 400, Height = 150, Owner = Window.GetWindow(DataControl) };
+            Window window = new Window { Title = XtraLocalizer<GridControlStringId>.Active.GetLocalizedString(GridControlStringId.FilterWindowTitle), Content = e.FilterControl, Width = 400, Height = 150, Owner = Window.GetWindow(DataControl) };
             window.Closed += delegate { e.FilterControl.ApplyFilter(); };
             window.ShowDialog();
         }
