@@ -76,9 +76,9 @@ namespace MySat
                 {
                     LoadDen();
                 }
-                // densav holds only a day number (1–31) from den.xml; when the file is missing it
-                // stays 0 and never matches, so a scan is planned.
-                if (densav != DateTime.Now.Day)//если это первый запуск за день
+                // densav holds the date of the last scan as yyyyMMdd from den.xml; when the file is
+                // missing it stays 0 and never matches, so a scan is planned.
+                if (densav != Convert.ToDecimal(DateTime.Now.ToString("yyyyMMdd")))//если это первый запуск за день
                 {
                     // The alarm is today at the hour and minute from the spin editors; spinEdit2
                     // and spinEdit3 already hold the values LoadCas read from vrem.xml.
@@ -115,7 +115,7 @@ namespace MySat
         {
             string ExePath = System.Windows.Forms.Application.ExecutablePath;
             // CreateSubKey opens the key if it exists and creates it if not; the result replaces
-            // the field and is closed at the end of the try.
+            // the field and is closed in finally.
             reg = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run\");
             try
             {
@@ -129,13 +129,14 @@ namespace MySat
                     // false result.
                     reg.DeleteValue(namepril);
                 }
-
-                // On an exception the key is left open and the method returns false.
-                reg.Close();
             }
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                reg.Close();
             }
 
             return true;
@@ -375,7 +376,7 @@ namespace MySat
         private void SaveDen()
         {
             SerializableDen den = new SerializableDen();
-            den.Den = DateTime.Now.Day;
+            den.Den = Convert.ToDecimal(DateTime.Now.ToString("yyyyMMdd"));
             try
             {
                 using (var writer = new StreamWriter(s + @"\den.xml"))
@@ -625,6 +626,7 @@ namespace MySat
         //обработка завершения скачивания html-документа с ручным сканированием
         private void client_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
         {
+            strHTML = null;//страница прошлой загрузки не должна попасть в данные этого спутника
             try
             {
                 if (!e.Cancelled && e.Error == null)//проверяем прошло ли скачивание успешно
@@ -637,8 +639,8 @@ namespace MySat
             }
             finally
             {
-                // Parsing runs in finally even after a failed or cancelled download; strHTML then
-                // still holds the previous page, or null if none was loaded.
+                // Parsing runs in finally even after a failed or cancelled download; strHTML is
+                // then null, so Parsing shows its error and saves nothing.
                 Parsing();//а тут вызываем функцию парсинга
             }
             grid.ShowLoadingPanel = false;//отображаем инфо
@@ -647,6 +649,7 @@ namespace MySat
         //обработка завершения скачивания html-документа с автоматическим сканированием
         private void clientauto_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
         {
+            strHTML = null;//страница прошлого спутника не должна попасть в данные этого
             try
             {
                 if (!e.Cancelled && e.Error == null)//проверяем прошло ли скачивание успешно
@@ -997,6 +1000,7 @@ namespace MySat
                 // background work until clientauto_DownloadDataCompleted sets dovn. If that
                 // handler never runs, the loop never ends and the window hangs.
                 while (!dovn) { DoEvents(); }//цикл ожидания закрузки...
+                if (strHTML == null) { dovn = false; continue; }//загрузка не удалась - сохраненный список спутника не трогаем
                 if (File.Exists(s + @"\filter.xml")) grid.RestoreLayoutFromXml(s + @"\filter.xml");
                 _FileName = @"sat.data";
                 SaveData();
@@ -1110,10 +1114,9 @@ namespace MySat
             WelcomeBalloon balloon1 = new WelcomeBalloon();
             balloon1.BalloonText = "Сканирование завершено";
             MyNotifyIcon.ShowCustomBalloon(balloon1, PopupAnimation.Slide, 12000);
-            // The saved day of the month is what the constructor checks to skip a repeat scan;
-            // only the day number is kept, so the same day in a later month also counts as already
-            // scanned.
+            // The saved date is what the constructor checks to skip a repeat scan the same day.
             SaveDen();//сохраняем день скана
+            listBox2_SelectedIndexChanged_1(null, null);//возвращаем ссылку, данные и события выбранного спутника
 
         }
         #endregion
@@ -1184,7 +1187,7 @@ namespace MySat
         public class SerializableDen
         {
             /// <summary>
-            /// Holds the day of the month of the last automatic scan.
+            /// Holds the date of the last automatic scan as yyyyMMdd.
             /// </summary>
             public decimal Den { get; set; }
 
