@@ -679,9 +679,7 @@ namespace MySat
                 if (htmlDoc == null) System.Windows.MessageBox.Show("Ошибка создания IHTMLDocument2");//проверяем
                 string stand = null;//объявляем переменные которые будем добавлять в коллекцию
                 string name = null;
-                // This local s hides the startup-path field for the rest of the method; no file
-                // paths are built here.
-                string s = null;
+                string shifr = null;
                 string vid = null;
                 string kod = null;
                 string prov = null;
@@ -705,12 +703,12 @@ namespace MySat
                             {
                                 name = cels[2].InnerText.Replace("&amp;", "").Replace("&aacute;", "a").Replace("&eacute;", "e").Replace("&oacute;", "o").Replace("&acirc;", "a").Replace("&icirc;", "i").Replace("&uuml;", "u").Replace("&egrave;", "e").Replace("&ccedil;", "c").Replace("&atilde;", "a").Replace("&iuml;", "i").Replace("&Aacute;", "A").Replace("&ugrave;", "u").Replace("&agrave;", "a").Replace("&ntilde;", "n").Replace("&Iuml;", "I").Replace("&ouml;", "o").Replace("&gt;", ">").Replace("&Eacute;", "E").Replace("&euml;", "e").Replace("&Ccedil;", "C").Replace("&ecirc;", "i").Replace("&Ocirc;", "O");//получаем название телеканала
                                 tv = cels[3].InnerText;//получаем тв-радио
-                                s = cels[9].InnerText.Replace("&nbsp;", " ");//получаем код кодировки
+                                shifr = cels[9].InnerText.Replace("&nbsp;", " ");//получаем код кодировки
                                 vid = cels[8].InnerText;//получаем видео код
                                 kod = cels[4].InnerText;//получаем символрейт
                                 prov = cels[5].InnerText.Replace("&nbsp;", " ").Replace("&amp;", "").Replace("&aacute;", "a").Replace("&eacute;", "e").Replace("&oacute;", "o").Replace("&acirc;", "a").Replace("&icirc;", "i").Replace("&uuml;", "u").Replace("&egrave;", "e").Replace("&ccedil;", "c").Replace("&atilde;", "a").Replace("&iuml;", "i");//а так же получаем провайдера
 
-                                if (name != "Channel" + ' ' && name != "data") coll.Add(new Satelite { stand = StandStr(stand), freq = ReadStr(stand), name = name, tv = tv, s = s, vid = vid, kod = kod, prov = prov });//если название канала не служебное запоняем коллекцию полученными данными
+                                if (name != "Channel" + ' ' && name != "data") coll.Add(new Satelite { stand = StandStr(stand), freq = ReadStr(stand), name = name, tv = tv, s = shifr, vid = vid, kod = kod, prov = prov });//если название канала не служебное запоняем коллекцию полученными данными
                             }
                         }
                     }
