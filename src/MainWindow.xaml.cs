@@ -722,37 +722,35 @@ namespace MySat
         {
             string prim = null;
             //получаем данные из файла
-            XDocument booksFromFile2 = XDocument.Load(s + @"\" + (listBox2.SelectedItems[0] as Sat).Sputnik + ".data");
+            XDocument savedFromFile = XDocument.Load(s + @"\" + (listBox2.SelectedItems[0] as Sat).Sputnik + ".data");
             //загружаем файл сохраненный ранее и очищаем его от дублей и т.п.
-            XDocument booksFromFile = XDocument.Load(s + @"\sat.data");
+            XDocument scannedFromFile = XDocument.Load(s + @"\sat.data");
 
             // Records in the fresh download with no freq/name match in the saved file count as
             // channels that appeared; they get prim "появился" and stay in place in the sat.data
             // document.
-            var newBooks = booksFromFile.Root.Elements("Satelite")//группа сравнения
-                .Select(em => em)
-                .Except(booksFromFile2.Root.Elements("Satelite").Select(k => k), new XElementComparer());//что будет отображаться
+            var newChannels = scannedFromFile.Root.Elements("Satelite")//группа сравнения
+                .Except(savedFromFile.Root.Elements("Satelite"), new XElementComparer());//что будет отображаться
 
-            foreach (var book1 in newBooks)//записываем это в виде новых элементов в список событий
+            foreach (var newChannel in newChannels)//записываем это в виде новых элементов в список событий
             {
                 prim = "появился";
-                book1.SetElementValue("prim", prim);
+                newChannel.SetElementValue("prim", prim);
 
             }
             //ищем на каком транспонере ушел сигнал
-            var newBooks1 = booksFromFile2.Root.Elements("Satelite").Select(el => el)
-                .Except(booksFromFile.Root.Elements("Satelite")
-                .Select(l => l), new XElementComparer());
-            foreach (var book2 in newBooks1)//записываем это в виде новых элементов в список событий
+            var goneChannels = savedFromFile.Root.Elements("Satelite")
+                .Except(scannedFromFile.Root.Elements("Satelite"), new XElementComparer());
+            foreach (var goneChannel in goneChannels)//записываем это в виде новых элементов в список событий
             {
                 prim = "ушел";
-                book2.SetElementValue("prim", prim);
-                booksFromFile.Root.Add(book2);
+                goneChannel.SetElementValue("prim", prim);
+                scannedFromFile.Root.Add(goneChannel);
             }
             // Izmenen and the grid read the marks back from this file; the saved per-satellite
             // file is overwritten next with the plain download, so the marks never build up across
             // scans.
-            booksFromFile.Save(s + @"\satelite3.data");//сохраняем новую сравниваемую форму
+            scannedFromFile.Save(s + @"\satelite3.data");//сохраняем новую сравниваемую форму
 
 
         }
@@ -1016,29 +1014,27 @@ namespace MySat
                 {
 
                     string prim = null;
-                    XDocument booksFromFile2 = XDocument.Load(s + @"\" + (listBox2.Items[i] as Sat).Sputnik + ".data");
-                    XDocument booksFromFile = XDocument.Load(s + @"\sat.data");
-                    var newBooks = booksFromFile.Root.Elements("Satelite")//группа сравнения
-                        .Select(em => em)
-                        .Except(booksFromFile2.Root.Elements("Satelite").Select(k => k), new XElementComparer());//что будет отображаться
+                    XDocument savedFromFile = XDocument.Load(s + @"\" + (listBox2.Items[i] as Sat).Sputnik + ".data");
+                    XDocument scannedFromFile = XDocument.Load(s + @"\sat.data");
+                    var newChannels = scannedFromFile.Root.Elements("Satelite")//группа сравнения
+                        .Except(savedFromFile.Root.Elements("Satelite"), new XElementComparer());//что будет отображаться
 
-                    foreach (var book1 in newBooks)//записываем это в виде новых элементов в список событий
+                    foreach (var newChannel in newChannels)//записываем это в виде новых элементов в список событий
                     {
                         prim = "появился";
-                        book1.SetElementValue("prim", prim);
+                        newChannel.SetElementValue("prim", prim);
 
                     }
-                    var newBooks1 = booksFromFile2.Root.Elements("Satelite").Select(el => el)
-                        .Except(booksFromFile.Root.Elements("Satelite")
-                        .Select(l => l), new XElementComparer());
-                    foreach (var book2 in newBooks1)//записываем это в виде новых элементов в список событий
+                    var goneChannels = savedFromFile.Root.Elements("Satelite")
+                        .Except(scannedFromFile.Root.Elements("Satelite"), new XElementComparer());
+                    foreach (var goneChannel in goneChannels)//записываем это в виде новых элементов в список событий
                     {
                         prim = "ушел";
-                        book2.SetElementValue("prim", prim);
-                        booksFromFile.Root.Add(book2);
+                        goneChannel.SetElementValue("prim", prim);
+                        scannedFromFile.Root.Add(goneChannel);
 
                     }
-                    booksFromFile.Save(s + @"\satelite3.data");
+                    scannedFromFile.Save(s + @"\satelite3.data");
                     try
                     {
                         _FileName = (listBox2.Items[i] as Sat).Sputnik + ".data"; ;
