@@ -1200,10 +1200,9 @@ namespace MySat
         {
             public bool Equals(XElement x, XElement y)
             {
-                // Two records match when both "freq" and "name" are equal; the two halves of the
-                // condition test the same thing, so precedence between & and | does not change the
-                // result. A record lacking either element throws NullReferenceException here.
-                if (x.Element("freq").Value == y.Element("freq").Value & x.Element("name").Value == y.Element("name").Value | (x.Element("freq").Value == y.Element("freq").Value && x.Element("name").Value == y.Element("name").Value))
+                // Two records match when both "freq" and "name" are equal. A record lacking either
+                // element throws NullReferenceException here.
+                if (x.Element("freq").Value == y.Element("freq").Value & x.Element("name").Value == y.Element("name").Value)
                 {
                     return true;
                 }
@@ -1217,7 +1216,7 @@ namespace MySat
                     return 0;
                 // Every element named "Satelite" hashes alike, so Except falls back to Equals for
                 // each pair; the cost grows with old count times new count.
-                return (el.Name.GetHashCode());
+                return el.Name.GetHashCode();
 
 
             }
