@@ -49,7 +49,7 @@ namespace MySat
         string strURL;
         string strHTML;
         string _FileNameSob;
-        private System.Collections.Generic.List<Sat> selectedItemsList = new System.Collections.Generic.List<Sat>();
+        private List<Sat> selectedItemsList = new List<Sat>();
         bool dovn;
         public MainWindow()
         {
@@ -484,7 +484,7 @@ namespace MySat
             }
             else
             {
-                selectedItemsList = new System.Collections.Generic.List<Sat>();
+                selectedItemsList = new List<Sat>();
             }
         }
         #endregion
@@ -563,7 +563,7 @@ namespace MySat
                 {
                     // On the first scan of a satellite the download becomes its baseline, and no
                     // events are produced.
-                    _FileName = (listBox2.SelectedItems[0] as Sat).Sputnik + ".data"; ;//сохраняем полученные данные и....
+                    _FileName = (listBox2.SelectedItems[0] as Sat).Sputnik + ".data";//сохраняем полученные данные и....
                     SaveData();
                     grid.ItemsSource = coll;//делаем привзяку полученнных данных по таблице характеристик и таблице каналов
                     gridControl1.ItemsSource = coll;
@@ -574,7 +574,7 @@ namespace MySat
                     //получаем данные из файла по спутнику
                     try
                     {
-                        _FileName = (listBox2.SelectedItems[0] as Sat).Sputnik + ".data"; ;
+                        _FileName = (listBox2.SelectedItems[0] as Sat).Sputnik + ".data";
                         SaveData();//сохраняем
                         _FileName = null;//очищаем чтобы при каждом проходе не сохраняло дважды
                         // coll is cleared before satelite3.data is loaded, so the grids show the
@@ -1004,7 +1004,7 @@ namespace MySat
 
                 if (!File.Exists(s + @"\" + (listBox2.Items[i] as Sat).Sputnik + ".data"))
                 {
-                    _FileName = (listBox2.Items[i] as Sat).Sputnik + ".data"; ;
+                    _FileName = (listBox2.Items[i] as Sat).Sputnik + ".data";
                     SaveData();
                     grid.ItemsSource = coll;
                     gridControl1.ItemsSource = coll;//делаем привзяку полученнных данных
@@ -1037,7 +1037,7 @@ namespace MySat
                     scannedFromFile.Save(s + @"\satelite3.data");
                     try
                     {
-                        _FileName = (listBox2.Items[i] as Sat).Sputnik + ".data"; ;
+                        _FileName = (listBox2.Items[i] as Sat).Sputnik + ".data";
                         SaveData();
                         _FileName = null;
                         coll.Clear();
